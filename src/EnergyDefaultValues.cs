@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EnergyDefaultValues : MonoBehaviour {
+	
+	public EnergyController energyController;
+	
+	public EnergyType energyType;
+	public MorhphusShape morpheusShape;
+	
+	/// <summary>
+	/// Runs in Start, after EnergyController.Awake has built its lookup lists.
+	/// </summary>
+	void Start () {
+		energyController.SetEnergy(energyType);
+		energyController.SetMorpheusShape((int) morpheusShape);
+	}
+}
