@@ -19,9 +19,7 @@ public class CameraParalax : MonoBehaviour {
  
     	targetPos = new Vector3(originalPos.x + xTilt * sensitivity, originalPos.y + yTilt * sensitivity, originalPos.z);
     
-    	// This interpolates from originalPos, not from the current position, so the result is a
-    	// fixed offset. With the defaults, 1 g of tilt moves the camera 0.01 units.
-    	gameObject.transform.position = Vector3.Lerp (originalPos, targetPos, smoothSpeed);
+    	gameObject.transform.position = Vector3.Lerp (transform.position, targetPos, smoothSpeed);
     	
     	transform.LookAt(Vector3.zero);
 	}

@@ -89,6 +89,14 @@ public class SceneTests {
 	}
 	
 	[Fact]
+	public void CameraParalaxEasesToTheTiltAndLooksAtTheOrigin () {
+		Run("send Camera CameraAuto enabled false", "send Camera CameraParalax enabled true", "tilt 0.5 0.25 0", "wait 20");
+		Near(new Vector3(-0.5f, -0.25f, -10f), Camera.position);
+		Vector3 p = Camera.position;
+		Near(p * (-1f / (float)Math.Sqrt(p.x * p.x + p.y * p.y + p.z * p.z)), Camera.forward, 0.001f);
+	}
+	
+	[Fact]
 	public void ManualColourSetsInvertedHueKeepingTheRestAndSwatchWhileShown () {
 		ColorsController colors = Get<ColorsController>("Colors");
 		HSBColor[] before = colors.materialsEnergyA.Select(Tint).ToArray();
