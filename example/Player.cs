@@ -271,7 +271,7 @@ public static class Player {
 		return names == "" ? "none" : names;
 	}
 	
-	static T Component<T> (string name) {
+	static T Find<T> (string name) {
 		return Find(name).GetComponent<T>();
 	}
 	
@@ -282,10 +282,10 @@ public static class Player {
 		GameObject cameraObject = Find("Camera");
 		Console.WriteLine("camera " + cameraObject.transform.position + " looking along " + cameraObject.transform.forward
 			+ "; scripts on: " + string.Join(" ", cameraObject.GetComponents<MonoBehaviour>().Where(b => b.enabled).Select(b => b.GetType().Name)));
-		AttractorController attractors = Component<AttractorController>("Background");
+		AttractorController attractors = Find<AttractorController>("Background");
 		Console.WriteLine("attractors " + string.Join(" ", attractors.attractors.Select(t => t.position)) + "; dust attractor "
 			+ attractors.dustAttractor.position + (attractors.dustAttractor.gameObject.activeSelf ? " shown" : " hidden"));
-		ColorsController colors = Component<ColorsController>("Colors");
+		ColorsController colors = Find<ColorsController>("Colors");
 		Console.WriteLine("colours: energyA " + Hsb(colors.materialsEnergyA[0].GetColor("_TintColor")) + ", energyB " + Hsb(colors.materialsEnergyB[0].GetColor("_TintColor"))
 			+ ", dust " + Hsb(colors.materialDust.GetColor("_TintColor")) + ", bokeh " + Hsb(colors.materialBokeh.GetColor("_TintColor"))
 			+ ", light " + Hsb(colors.componentLight.color) + ", background " + Hsb(colors.componentCamera.backgroundColor));
@@ -296,7 +296,7 @@ public static class Player {
 			Slider slider = (Slider)Get(colors, "sliderDuration" + c);
 			return c + " " + ((Text)Get(colors, "textDuration" + c)).text + " (slider " + slider.value + " in " + slider.minValue + ".." + slider.maxValue + ")";
 		})));
-		EnergyController energy = Component<EnergyController>("Energy");
+		EnergyController energy = Find<EnergyController>("Energy");
 		Console.WriteLine("energy packs active: " + Names(energy.energyPack.Where(p => p.activeSelf))
 			+ "; toggles on: " + Names(energy.toggleEnergy.Where(t => t.isOn).Select(t => t.gameObject)));
 		GameObject firstEmitter = energy.energyEmitterA[0];
@@ -304,13 +304,13 @@ public static class Player {
 			+ ", children active: " + Names(firstEmitter.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.activeSelf))
 			+ "; B " + energy.energyEmitterB.Count(e => e.activeSelf) + "/" + energy.energyEmitterB.Length + " active; renderer " + OnOff(firstEmitter.GetComponent<ParticleSystemRenderer>().enabled));
 		Console.WriteLine("morpheus mesh " + energy.meshFilterMorpheus.mesh?.name + ", dropdown value " + energy.dropdownMorpheusType.value);
-		UITabsManager tabs = Component<UITabsManager>("Settings");
+		UITabsManager tabs = Find<UITabsManager>("Settings");
 		Console.WriteLine("pane shown: " + Names(tabs.panes.Where(p => p.activeSelf)) + "; tabs: "
 			+ string.Join(", ", tabs.tabs.Select(t => t.gameObject.name + (t.color.Equals(tabs.selectedTabColor) ? " selected" : " deselected"))));
 		GameObject list = Engine.Find("DropdownList");
 		Console.WriteLine("dropdown list: " + (list == null ? "closed" : "canvas under " + list.transform.parent.gameObject.name));
 		Console.WriteLine("gui labels: " + string.Join(" | ", Engine.labels));
-		Console.WriteLine("camera pane texts: CameraSpeed \"" + Component<Text>("CameraSpeed").text + "\", TransitionSpeed \"" + Component<Text>("TransitionSpeed").text + "\"");
+		Console.WriteLine("camera pane texts: CameraSpeed \"" + Find<Text>("CameraSpeed").text + "\", TransitionSpeed \"" + Find<Text>("TransitionSpeed").text + "\"");
 		Console.WriteLine("offscene " + Find("Offscene").transform.position + "; targetFrameRate " + Application.targetFrameRate + ", vSyncCount " + QualitySettings.vSyncCount);
 	}
 }

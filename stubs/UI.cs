@@ -1,4 +1,5 @@
-// Stand-in for Unity's UI, not the real one: the panel's controls hold their values; nothing is drawn.
+// Stand-in for the Unity engine's UI and event system, not the engine: the panel's controls hold
+// their values; nothing is drawn.
 namespace UnityEngine.EventSystems {
 	public class PointerEventData {
 	}

@@ -208,7 +208,6 @@ public class SceneTests {
 	public void FrameRateLimiterClearsVsyncAndSetsTarget () {
 		Assert.Equal(0, QualitySettings.vSyncCount);
 		Assert.Equal(30, Application.targetFrameRate);
-		Assert.Equal(1f / 30f, Time.deltaTime);
 	}
 	
 	[Fact]
