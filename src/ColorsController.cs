@@ -149,7 +149,7 @@ public class ColorsController : MonoBehaviour {
 	}
 	
 	Color ColorLerpArray (Color[] array, float t) {
-		float value = t * array.Length - 2f;
+		float value = t * (array.Length - 1);
 		Color aColor = array[(int)value];
 		Color bColor = array[(int)(value + 1)];
 		float delta = value - (int)value;
@@ -226,7 +226,7 @@ public class ColorsController : MonoBehaviour {
 	/// panel.
 	/// </summary>
 	public void SetAutoLeft (bool value) {
-		if(!value) toggleAutoLeftOn.isOn = true;
+		if(value) toggleAutoLeftOn.isOn = true;
 		else toggleAutoLeftOff.isOn = true;
 		AutoLeft = value;
 	}
@@ -243,7 +243,7 @@ public class ColorsController : MonoBehaviour {
 		}
 	}
 	public void SetAutoRight (bool value) {
-		if(!value) toggleAutoRightOn.isOn = true;
+		if(value) toggleAutoRightOn.isOn = true;
 		else toggleAutoRightOff.isOn = true;
 		AutoRight = value;
 	}
@@ -260,7 +260,7 @@ public class ColorsController : MonoBehaviour {
 		}
 	}
 	public void SetAutoFog (bool value) {
-		if(!value) toggleAutoFogOn.isOn = true;
+		if(value) toggleAutoFogOn.isOn = true;
 		else toggleAutoFogOff.isOn = true;
 		AutoFog = value;
 	}
@@ -277,7 +277,7 @@ public class ColorsController : MonoBehaviour {
 		}
 	}
 	public void SetAutoDust (bool value) {
-		if(!value) toggleAutoDustOn.isOn = true;
+		if(value) toggleAutoDustOn.isOn = true;
 		else toggleAutoDustOff.isOn = true;
 		AutoDust = value;
 	}
@@ -294,7 +294,7 @@ public class ColorsController : MonoBehaviour {
 		}
 	}
 	public void SetAutoBokeh (bool value) {
-		if(!value) toggleAutoBokehOn.isOn = true;
+		if(value) toggleAutoBokehOn.isOn = true;
 		else {
 			toggleAutoBokehOff.isOn = true;
 			toggleAutoBokehOff.Select();
@@ -320,9 +320,9 @@ public class ColorsController : MonoBehaviour {
 	/// </summary>
 	public void SetDurationLeft (float value) {
 		value = Mathf.Clamp(value, MinMaxDuration.x, MinMaxDuration.y);
-		sliderDurationLeft.value = value;
         sliderDurationLeft.minValue = MinMaxDuration.x;
         sliderDurationLeft.maxValue = MinMaxDuration.y;
+		sliderDurationLeft.value = value;
 		DurationLeft = value;
 	}
 	#endregion
@@ -340,9 +340,9 @@ public class ColorsController : MonoBehaviour {
 	}
 	public void SetDurationRight (float value) {
 		value = Mathf.Clamp(value, MinMaxDuration.x, MinMaxDuration.y);
-		sliderDurationRight.value = value;
         sliderDurationRight.minValue = MinMaxDuration.x;
         sliderDurationRight.maxValue = MinMaxDuration.y;
+		sliderDurationRight.value = value;
 		DurationRight = value;
 	}
 	#endregion
@@ -360,9 +360,9 @@ public class ColorsController : MonoBehaviour {
 	}
 	public void SetDurationFog (float value) {
 		value = Mathf.Clamp(value, MinMaxDuration.x, MinMaxDuration.y);
-		sliderDurationFog.value = value;
         sliderDurationFog.minValue = MinMaxDuration.x;
         sliderDurationFog.maxValue = MinMaxDuration.y;
+		sliderDurationFog.value = value;
 		DurationFog = value;
 	}
 	#endregion
@@ -380,9 +380,9 @@ public class ColorsController : MonoBehaviour {
 	}
 	public void SetDurationDust (float value) {
 		value = Mathf.Clamp(value, MinMaxDuration.x, MinMaxDuration.y);
-		sliderDurationDust.value = value;
         sliderDurationDust.minValue = MinMaxDuration.x;
         sliderDurationDust.maxValue = MinMaxDuration.y;
+		sliderDurationDust.value = value;
 		DurationDust = value;
 	}
 	#endregion
@@ -400,9 +400,9 @@ public class ColorsController : MonoBehaviour {
 	}
 	public void SetDurationBokeh (float value) {
 		value = Mathf.Clamp(value, MinMaxDuration.x, MinMaxDuration.y);
-		sliderDurationBokeh.value = value;
         sliderDurationBokeh.minValue = MinMaxDuration.x;
         sliderDurationBokeh.maxValue = MinMaxDuration.y;
+		sliderDurationBokeh.value = value;
 		DurationBokeh = value;
 	}
 	#endregion

@@ -139,8 +139,8 @@ public class SceneTests {
 	public void ColorsDefaultValuesApplyAtStart () {
 		ColorsController colors = Get<ColorsController>("Colors");
 		Assert.Equal(new[] { true, true, false, false, false }, new[] { colors.AutoLeft, colors.AutoRight, colors.AutoFog, colors.AutoDust, colors.AutoBokeh });
-		Assert.Equal(new[] { true, true, false, false, false }, new[] { colors.toggleAutoLeftOff, colors.toggleAutoRightOff, colors.toggleAutoFogOff, colors.toggleAutoDustOff, colors.toggleAutoBokehOff }.Select(t => t.isOn));
-		Assert.Equal(new[] { false, false, true, true, true }, new[] { colors.toggleAutoLeftOn, colors.toggleAutoRightOn, colors.toggleAutoFogOn, colors.toggleAutoDustOn, colors.toggleAutoBokehOn }.Select(t => t.isOn));
+		Assert.Equal(new[] { true, true, false, false, false }, new[] { colors.toggleAutoLeftOn, colors.toggleAutoRightOn, colors.toggleAutoFogOn, colors.toggleAutoDustOn, colors.toggleAutoBokehOn }.Select(t => t.isOn));
+		Assert.Equal(new[] { false, false, true, true, true }, new[] { colors.toggleAutoLeftOff, colors.toggleAutoRightOff, colors.toggleAutoFogOff, colors.toggleAutoDustOff, colors.toggleAutoBokehOff }.Select(t => t.isOn));
 		Assert.Equal(new[] { 10f, 15f, 20f, 25f, 30f }, new[] { colors.sliderDurationLeft, colors.sliderDurationRight, colors.sliderDurationFog, colors.sliderDurationDust, colors.sliderDurationBokeh }.Select(s => s.value));
 		Assert.Equal(new[] { "10s", "15s", "20s", "25s", "30s" }, new[] { colors.textDurationLeft, colors.textDurationRight, colors.textDurationFog, colors.textDurationDust, colors.textDurationBokeh }.Select(t => t.text));
 	}
