@@ -136,14 +136,14 @@ public static class Player {
 		Make("EmitterA0Child1", firstEmitter);
 		Make("EmitterA0Child2", firstEmitter);
 		energyController.meshFilterMorpheus = energyController.energyPack[(int)EnergyType.Morpheus].AddComponent<MeshFilter>();
-		energyController.meshesMorpheus = Enum.GetNames<MorhphusShape>().Select(shape => new Mesh { name = shape }).ToArray();
+		energyController.meshesMorpheus = Enum.GetNames<MorpheusShape>().Select(shape => new Mesh { name = shape }).ToArray();
 		GameObject dropdown = Make("MorpheusDropdown", tabsManager.panes[1]);
 		energyController.dropdownMorpheusType = dropdown.AddComponent<Dropdown>();
 		dropdown.AddComponent<UIDropdownFixer>();
 		EnergyDefaultValues energyDefaults = energy.AddComponent<EnergyDefaultValues>();
 		energyDefaults.energyController = energyController;
 		energyDefaults.energyType = EnergyType.Galaxy;
-		energyDefaults.morpheusShape = MorhphusShape.Heart;
+		energyDefaults.morpheusShape = MorpheusShape.Heart;
 		
 		foreach(string name in new[] { "CameraSpeed", "TransitionSpeed" }) {
 			GameObject text = Make(name, tabsManager.panes[2]);

@@ -42,7 +42,7 @@ public class EnergyController : MonoBehaviour {
 	#endregion
 	
 	#region Shape flags
-	MorhphusShape _morpheusShape;
+	MorpheusShape _morpheusShape;
 	#endregion
 	
 	#region Emitter flags
@@ -91,7 +91,7 @@ public class EnergyController : MonoBehaviour {
 		}
 		// value indexes meshesMorpheus directly and must be within its range.
 		set {
-			_morpheusShape = (MorhphusShape)value;
+			_morpheusShape = (MorpheusShape)value;
 			meshFilterMorpheus.mesh = meshesMorpheus[value];
 		}
 	}

@@ -5,7 +5,7 @@ public class EnergyDefaultValues : MonoBehaviour {
 	public EnergyController energyController;
 	
 	public EnergyType energyType;
-	public MorhphusShape morpheusShape;
+	public MorpheusShape morpheusShape;
 	
 	/// <summary>
 	/// Runs in Start, after EnergyController.Awake has built its lookup lists.

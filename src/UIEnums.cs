@@ -8,4 +8,4 @@ public enum CameraMove { Auto, Swipe, Orbit, Paralax, OFF };
 public enum DustStyle { Bubbles, Circles, Stars, OFF };
 public enum EnergyType { DreamCatcher, MindFusion, Ultron, PureMatter, Morpheus, HolyInk, HaloRing, TwoSouls, GravityGate, Galaxy, LiquidFlow, Aurora, RingFight };
 public enum FlareEffect { BloomOptimized, Bloom, BloomAndFlares, Contrast, OFF };
-public enum MorhphusShape { Sphere, Heart, Star };
+public enum MorpheusShape { Sphere, Heart, Star };
