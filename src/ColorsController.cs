@@ -136,16 +136,16 @@ public class ColorsController : MonoBehaviour {
 	/// 23 gives 0.3. Duration must be above zero.
 	/// </summary>
 	Color ColorLerpHSB (HSBColor baseColor, float duration) {
-		float pingPong = Mathf.Repeat(Time.time, duration) / duration;
-		return HSBColor.ToColor(new HSBColor(pingPong, baseColor.s, baseColor.b, baseColor.a));
+		float progress = Mathf.Repeat(Time.time, duration) / duration;
+		return HSBColor.ToColor(new HSBColor(progress, baseColor.s, baseColor.b, baseColor.a));
 	}
 	
 	/// <summary>
 	/// Same 0-to-1 ramp, used to sample the gradient.
 	/// </summary>
 	Color ColorLerpGradient (Gradient gradient, float duration) {
-		float constant = Mathf.Repeat(Time.time, duration) / duration;
-		return gradient.Evaluate(constant);
+		float progress = Mathf.Repeat(Time.time, duration) / duration;
+		return gradient.Evaluate(progress);
 	}
 	
 	Color ColorLerpArray (Color[] array, float t) {
